@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MoveForward : MonoBehaviour {
+
+    void Start () {
+	
+	}
+    void Update () {
+
+	}
+}
