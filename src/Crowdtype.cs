@@ -1,0 +1,9 @@
+/// <summary>
+/// The kinds of crowd person that CrowdController animates.
+/// </summary>
+public enum Crowdtype
+{
+    bench,
+    Dancing,
+    idle
+}
