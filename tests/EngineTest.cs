@@ -19,4 +19,10 @@ public abstract class EngineTest
     {
         return BusLevel.Make(name, tag, parent, x, z);
     }
+
+    // A collider of an object with the tag, to send as a contact.
+    protected static Collider Touch(string tag)
+    {
+        return Make(tag, tag).AddComponent<BoxCollider>();
+    }
 }
