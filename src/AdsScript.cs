@@ -46,7 +46,7 @@ public class AdsScript : MonoBehaviour
     /// </summary>
     public void ShowVungleAd()
     {
-        
+        AdsManager.ShowVungleAd();
     }
 
     /// <summary>

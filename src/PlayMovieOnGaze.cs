@@ -1,8 +1,9 @@
 using UnityEngine;
+using UnityEngine.Video;
 
 /// <summary>
-/// Holds a file name and two materials for stopped and playing video; Play and Stop have empty
-/// bodies.
+/// Plays the movie fileName through this object's VideoPlayer with playedVideoMat on its renderer;
+/// Stop stops it and puts stoppedVideoMat back.
 /// </summary>
 public class PlayMovieOnGaze : MonoBehaviour {
 
@@ -18,10 +19,16 @@ public class PlayMovieOnGaze : MonoBehaviour {
     #region My Custom Methods
     public void Play()
     {
+        GetComponent<Renderer>().material = playedVideoMat;
+        VideoPlayer player = GetComponent<VideoPlayer>();
+        player.url = fileName;
+        player.Play();
     }
 
     public void Stop()
     {
+        GetComponent<VideoPlayer>().Stop();
+        GetComponent<Renderer>().material = stoppedVideoMat;
     }
     #endregion
 }

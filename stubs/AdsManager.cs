@@ -20,5 +20,6 @@ public static class AdsManager
     public static void DestroyAdmobBanner() { Ask("DestroyAdmobBanner"); bannerShown = false; }
     public static void ShowAdmobInterstitial() { Ask("AdmobInterstitial"); }
     public static void ShowUnityAd() { Ask("UnityAd"); }
+    public static void ShowVungleAd() { Ask("VungleAd"); }
     public static void ShowAd() { Ask("PriorityAd"); }
 }

@@ -12,6 +12,7 @@ public abstract class EngineTest
         Debug.unityLogger.logEnabled = false;
         Engine.Reset();
         AdsManager.asked.Clear();
+        AdsManager.bannerShown = false;
         UnityEngine.Advertisements.Advertisement.isShowing = false;
     }
 
