@@ -78,7 +78,7 @@ public class CameraTests : EngineTest
         selection.BackCameraPosition();
         Engine.Run(1);
         Assert.Equal(new Vector3(0, 0, -20), selection.transform.position);
-        Assert.Equal(Quaternion.identity, selection.transform.rotation);
+        Assert.Equal(new Quaternion(0, 0, 0, 1), selection.transform.rotation);
     }
 
     [Fact]

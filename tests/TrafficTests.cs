@@ -58,7 +58,7 @@ public class TrafficTests : EngineTest
         ai.transform.position = new Vector3(9, 0, 38);
         Engine.Run(1);
         Assert.Equal(-30, ai.WheelFR.steerAngle, 2);
-        Assert.True(ai.WheelFLTransformS.localRotation.y < 0);
+        Assert.True(ai.WheelFLTransformS.rotation.y < 0);
         ai.transform.position = new Vector3(-29, 0, 39);
         Engine.Run(1);
         Assert.Equal(30, ai.WheelFL.steerAngle, 2);

@@ -49,7 +49,7 @@ namespace UnityEngine
         public Transform transform { get; }
         public bool activeSelf { get; private set; } = true;
         internal override bool destroyed => isDestroyed || (transform.parent != null && transform.parent.gameObject.destroyed);
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool live => !destroyed && activeInHierarchy;
 
         public GameObject(string name)
@@ -167,9 +167,9 @@ namespace UnityEngine
     public class Transform : Component
     {
         internal List<Transform> children = new List<Transform>();
-        public Transform parent { get; private set; }
-        public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        internal Transform parent { get; private set; }
+        internal Vector3 localPosition;
+        internal Quaternion localRotation = Quaternion.identity;
 
         public Vector3 position
         {
