@@ -16,8 +16,12 @@ public class TrafficTests : EngineTest
         {
             if (field.FieldType == typeof(WheelCollider)) field.SetValue(ai, Make(field.Name, "Untagged", car).AddComponent<WheelCollider>());
             if (field.FieldType == typeof(Transform)) field.SetValue(ai, Make(field.Name, "Untagged", car).transform);
-            if (field.FieldType == typeof(GameObject)) field.SetValue(ai, Make(field.Name, "Untagged", car));
-            if (field.FieldType == typeof(GameObject)) ((GameObject)field.GetValue(ai)).SetActive(false);
+            if (field.FieldType == typeof(GameObject))
+            {
+                GameObject light = Make(field.Name, "Untagged", car);
+                light.SetActive(false);
+                field.SetValue(ai, light);
+            }
         }
         var values = new (string, object)[] { ("PointRemainingDistance", 5f), ("maxTorque", 100f), ("steerValue", 30f), ("brakeValue", 50f), ("topSpeed", 20f),
             ("wayPoints", route.Select(p => Make("WayPoint", "Untagged", null, p.x, p.z).transform).ToArray()) };

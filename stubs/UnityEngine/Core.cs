@@ -84,7 +84,8 @@ namespace UnityEngine
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                foreach (T component in t.gameObject.GetComponents<T>()) return component;
+                T component = t.gameObject.GetComponent<T>();
+                if (component != null) return component;
             }
             return default(T);
         }
