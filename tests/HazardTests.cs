@@ -41,8 +41,9 @@ public class HazardTests : EngineTest
         bus.SendMessage("OnCollisionEnter", wall);
         Assert.False(level.menu.GameOverPanel.activeSelf);
         bus.SendMessage("OnCollisionEnter", wall);
-        bus.SendMessage("OnCollisionEnter", wall);
+        Assert.Equal("0%", percent.text);
         Assert.True(level.menu.GameOverPanel.activeSelf);
+        bus.SendMessage("OnCollisionEnter", wall);
         Assert.Equal(2, AdsManager.asked.Count);
     }
 

@@ -1,9 +1,11 @@
-// Stand-in for Unity's UI (UnityEngine.UI): controls that only keep their values.
+// Stand-in for Unity's UI (UnityEngine.UI): controls that only keep their values; an image's fill
+// amount is held within 0..1, as in Unity.
 namespace UnityEngine.UI
 {
     public class Image : Behaviour
     {
-        public float fillAmount = 1;
+        float fill = 1;
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp(value, 0, 1); } }
         public Color color;
     }
 
