@@ -48,6 +48,7 @@ public class BackupTrafficAIRealistic : MonoBehaviour {
 
     public bool   stop;
     private bool  blinkerOnce;
+    private int   triggersInside;
 
 	void Start () {
 
@@ -102,9 +103,9 @@ public class BackupTrafficAIRealistic : MonoBehaviour {
             Quaternion WayPointVector = Quaternion.LookRotation(wayPoints[CarWayPointPlusOne].position - wayPoints[CarWayPoint].position, Vector3.up);
             float TurnAngle = Quaternion.Angle(VehicleTargetRotation, transform.rotation);
             float TargetTurnAngle = Quaternion.Angle(WayPointVector, VehicleTargetRotation);
-            // Compares only the y components of the two quaternions, not an angle; only the sign
-            // beyond a 0.01 dead zone is kept below.
-            float steeringDir = VehicleTargetRotation.y - this.transform.rotation.y;
+            // The waypoint's local X tells which side of the car it lies on; only the sign beyond a
+            // 0.01 dead zone is kept below.
+            float steeringDir = transform.InverseTransformPoint(wayPoints[CarWayPoint].position).x;
 
             if (steeringDir > 0.01f)
             {
@@ -392,14 +393,15 @@ public class BackupTrafficAIRealistic : MonoBehaviour {
     //COLLIDERS
     void OnTriggerEnter(Collider other)
     {
-        // Any trigger entering sets stop, and any trigger leaving clears it, even while another
-        // one is still inside.
+        // Any trigger entering sets stop, and it clears only once every trigger has left.
+        triggersInside++;
         stop = true;
     }
 
     void OnTriggerExit(Collider other)
     {
-        stop = false;
+        triggersInside--;
+        stop = triggersInside > 0;
     }
 
     //LIGHTS

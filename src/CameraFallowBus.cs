@@ -15,6 +15,7 @@ public class CameraFallowBus : MonoBehaviour {
     public float swipeResistance = 200.0f;
     bool IsBusSelection;
     bool unfollowCamera;
+    int unfollowPauses;
     public Transform CameraStartPosition;
     public  int BusIndex;
 
@@ -156,13 +157,14 @@ public class CameraFallowBus : MonoBehaviour {
     public void UnfallowBus()
     {
         unfollowCamera = true;
-        // Each call starts another coroutine; an earlier one can clear the flag before the newest
-        // two seconds end.
+        // Each call starts another coroutine; only the last one to end clears the flag.
+        unfollowPauses++;
         StartCoroutine(fallowBus());
     }
     IEnumerator fallowBus()
     {
         yield return new WaitForSeconds(2);
-        unfollowCamera = false;
+        unfollowPauses--;
+        unfollowCamera = unfollowPauses > 0;
     }
 }

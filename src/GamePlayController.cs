@@ -201,7 +201,8 @@ public class GamePlayController : MonoBehaviour {
 
 	}
 	IEnumerator CloseDoor(){
-		
+		// IsdoorClosed, set before the wait, stops Update from starting another close in training.
+		IsdoorClosed = true;
 		// The 200 coins are added to the saved total, so they persist across scenes.
 		yield return new WaitForSeconds (4);
 		if (IsnotTraining) {
@@ -214,8 +215,6 @@ public class GamePlayController : MonoBehaviour {
 		//close door
 		doorAnim.GetComponent<Animation>()["CloseDoor"].speed=0.1f;
 		doorAnim.GetComponent<Animation>().Play("CloseDoor");
-		// IsdoorClosed stops Update from starting another close in training.
-		IsdoorClosed = true;
 		 GameObject.FindGameObjectWithTag("DoorSound").GetComponent<AudioSource>().Play();
 		StartCoroutine (WaitForBusStart ());
 

@@ -141,7 +141,11 @@ public class GamplayManuManager : MonoBehaviour
         {
             AdsManager.ShowAdmobInterstitial();
         }
-        GameObject.FindGameObjectWithTag("KGF").SetActive(false);
+        // As in LevelComplete, level index 1 has no object tagged KGF.
+        if (PlayerPrefs.GetInt("LevelIndex") != 1)
+        {
+            GameObject.FindGameObjectWithTag("KGF").SetActive(false);
+        }
 
     }
     public void RestartGame()

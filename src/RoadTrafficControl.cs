@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -14,7 +15,7 @@ public class RoadTrafficControl : MonoBehaviour {
     }
     public TrafficState States;
 
-    private GameObject CurrentVehicle;
+    private List<GameObject> CurrentVehicles = new List<GameObject>();
     private bool VehicleDetected;
 
     void Start () {
@@ -32,9 +33,7 @@ public class RoadTrafficControl : MonoBehaviour {
         {
             other.transform.root.GetComponent<TrafficAIRealistic>().trafficStop = true;
             VehicleDetected = true;
-            // Only the last held vehicle is remembered, so an earlier car waiting here is released
-            // only when it leaves the trigger.
-            CurrentVehicle = other.gameObject;
+            CurrentVehicles.Add(other.gameObject);
         }
     }
 
@@ -49,11 +48,19 @@ public class RoadTrafficControl : MonoBehaviour {
 
     void TrafficUpdater ()
     {
-        // Once a vehicle has been detected, this keeps clearing its stop flag every second while
-        // AllowAll lasts, and VehicleDetected is never reset.
+        // On the first AllowAll tick every held vehicle still in the scene is released, and the
+        // list starts again empty.
         if (States == TrafficState.AllowAll && VehicleDetected)
         {
-            CurrentVehicle.transform.root.GetComponent<TrafficAIRealistic>().trafficStop = false;
+            foreach (GameObject vehicle in CurrentVehicles)
+            {
+                if (vehicle != null)
+                {
+                    vehicle.transform.root.GetComponent<TrafficAIRealistic>().trafficStop = false;
+                }
+            }
+            CurrentVehicles.Clear();
+            VehicleDetected = false;
         }
     }
 

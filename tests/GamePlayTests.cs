@@ -39,6 +39,9 @@ public class GamePlayTests : EngineTest
         BusLevel.Until(() => level.Driving);
         Assert.False(first.activeSelf || level.passengerCamera.activeSelf);
         Assert.True(level.menu.StartInstructionPanel.activeSelf);
+        level.menu.StartGame();
+        Engine.Run(2);
+        Assert.False(level.menu.StartInstructionPanel.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("Coins"));
     }
 

@@ -121,9 +121,12 @@ public class TrafficTests : EngineTest
         Speed(ai, 30);
         Drives(ai, false);
         Assert.Equal(0, ai.WheelRL.motorTorque);
-        Assert.Equal(0, ai.WheelRL.motorTorque);
         Speed(ai, 10);
         Drives(ai, true);
+        ai.transform.position = new Vector3(0, 0, 100);
+        ai.transform.rotation = Quaternion.Euler(0, -170, 0);
+        Speed(ai, 5);
+        Assert.InRange(ai.WheelFR.steerAngle, -30, -0.1f);
     }
 
     [Theory]
@@ -138,12 +141,16 @@ public class TrafficTests : EngineTest
         Engine.Run(0.5f);
         Assert.False(ai.BlinkerRight.activeSelf || ai.BlinkerLeft.activeSelf);
         ai.gameObject.SendMessage("OnTriggerEnter", Touch("Untagged"));
+        ai.gameObject.SendMessage("OnTriggerEnter", Touch("Untagged"));
         Speed(ai, 5);
         Assert.True(ai.BrakeLights.activeSelf);
         Assert.Equal(2.5f, Drag(ai));
         Speed(ai, 0);
         Drives(ai, false);
         Assert.False(ai.BrakeLights.activeSelf);
+        ai.gameObject.SendMessage("OnTriggerExit", Touch("Untagged"));
+        Speed(ai, 0);
+        Drives(ai, false);
         ai.gameObject.SendMessage("OnTriggerExit", Touch("Untagged"));
         Speed(ai, 0);
         Drives(ai, true);
@@ -178,6 +185,7 @@ public class TrafficTests : EngineTest
         side[1].gameObject.SendMessage("OnTriggerExit", heldCar);
         Assert.False(held.trafficStop);
         side[1].gameObject.SendMessage("OnTriggerEnter", heldCar);
+        side[1].gameObject.SendMessage("OnTriggerEnter", free.GetComponent<Collider>());
         Engine.Run(3.9f);
         Assert.True(held.trafficStop);
         Assert.Equal(RoadTrafficControl.TrafficState.StopAll, side[1].States);
@@ -186,7 +194,7 @@ public class TrafficTests : EngineTest
         Assert.Equal(RoadTrafficControl.TrafficState.StopAll, side[0].States);
         Assert.Equal("YY", Shown(0) + Shown(1));
         Engine.Run(1);
-        Assert.False(held.trafficStop);
+        Assert.False(held.trafficStop || free.trafficStop);
         Assert.Equal("RG", Shown(0) + Shown(1));
         Engine.Run(4);
         Assert.Equal(RoadTrafficControl.TrafficState.AllowAll, side[0].States);
