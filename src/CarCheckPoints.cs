@@ -44,7 +44,7 @@ public class CarCheckPoints : MonoBehaviour {
         if (IsStay)
         {
             FillImage.fillAmount += (1.0f / waitTime);
-            FillPecentage.text = Mathf.RoundToInt(FillImage.fillAmount * 100).ToString() + "%".ToString();
+            FillPecentage.text = Mathf.RoundToInt(FillImage.fillAmount * 100) + "%";
             // Once keeps the reward from repeating; it is reset only on exit.
             if (FillImage.fillAmount>=1 && Once==true)
             {

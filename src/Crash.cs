@@ -11,7 +11,7 @@ public class Crash : MonoBehaviour {
 		// and collisions change nothing.
 		if(Application.loadedLevel >=24 && Application.loadedLevel <=30){
 
-			 FillImage = GameObject.FindGameObjectWithTag("CrashFillAmount").GetComponent<Image>();;
+			 FillImage = GameObject.FindGameObjectWithTag("CrashFillAmount").GetComponent<Image>();
 			 FillPecentage = GameObject.FindGameObjectWithTag("CrashText").GetComponent<Text>();
 			FillImage.fillAmount = 1;
 			FillPecentage.text = "100%";

@@ -21,8 +21,8 @@ public class CrowdController : MonoBehaviour {
             case Crowdtype.bench:
                 // The integer Range excludes its upper bound, so this yields 0 or 1; Dancing
                 // yields 0 to 2.
-                int AnimalRand = UnityEngine.Random.Range(0, 2);
-                anim.SetFloat("Bench", AnimalRand);
+                int benchRand = UnityEngine.Random.Range(0, 2);
+                anim.SetFloat("Bench", benchRand);
                 break;
 
             case Crowdtype.Dancing:
@@ -50,7 +50,7 @@ public class CrowdController : MonoBehaviour {
     {
         if (other.gameObject.tag == "Player" && oneTime == true)
         {
-            GameObject Bird = (GameObject)Instantiate(myRagd, transform.position, transform.rotation);
+            Instantiate(myRagd, transform.position, transform.rotation);
             // The ragdoll takes this object's position and rotation; the oneTime flag blocks a
             // second spawn if another collision arrives in the same frame.
             Destroy(this.gameObject);
