@@ -100,9 +100,9 @@ public class BackupTrafficAIRealistic : MonoBehaviour {
             Quaternion VehicleTargetRotation = Quaternion.LookRotation(wayPoints[CarWayPoint].position - transform.position, Vector3.up);
             // Direction of the next leg, from this waypoint to the one after it; its angle against
             // the car's heading to the waypoint tells whether a sharp turn lies ahead.
-            Quaternion WayPointVector = Quaternion.LookRotation(wayPoints[CarWayPointPlusOne].position - wayPoints[CarWayPoint].position, Vector3.up);
+            Quaternion NextLegRotation = Quaternion.LookRotation(wayPoints[CarWayPointPlusOne].position - wayPoints[CarWayPoint].position, Vector3.up);
             float TurnAngle = Quaternion.Angle(VehicleTargetRotation, transform.rotation);
-            float TargetTurnAngle = Quaternion.Angle(WayPointVector, VehicleTargetRotation);
+            float TargetTurnAngle = Quaternion.Angle(NextLegRotation, VehicleTargetRotation);
             // The waypoint's local X tells which side of the car it lies on; only the sign beyond a
             // 0.01 dead zone is kept below.
             float steeringDir = transform.InverseTransformPoint(wayPoints[CarWayPoint].position).x;

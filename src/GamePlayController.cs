@@ -372,9 +372,9 @@ public class GamePlayController : MonoBehaviour {
 
 
 	}
-	IEnumerator MakePassengersInvisible(GameObject passengertemp){
+	IEnumerator MakePassengersInvisible(GameObject passenger){
 		// Passengers disappear 2.5 s after reaching the door.
 		yield return new WaitForSeconds(2.5f);
-		passengertemp.SetActive(false);
+		passenger.SetActive(false);
 	}
 }

@@ -110,12 +110,12 @@ public class GamplayManuManager : MonoBehaviour
         PlayerPrefs.SetInt("LevelIndex", IndexIncreament);
         StartCoroutine(AsynchronousLoad("Environment"));
     }
-    IEnumerator AsynchronousLoad(string ScenIndex)
+    IEnumerator AsynchronousLoad(string sceneName)
     {
         // Waits one frame so LoadingPanel can appear before loading begins.
         yield return null;
 
-        AsyncOperation operation = SceneManager.LoadSceneAsync(ScenIndex);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName);
         while (!operation.isDone)
         {
 

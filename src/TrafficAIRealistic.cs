@@ -166,11 +166,11 @@ public class TrafficAIRealistic : MonoBehaviour
             //Clamping the local position.
             localPosition = Mathf.Clamp(localPosition, -1, 1);
             //Storing the current transform.
-            Transform pooltransform = wayPoints[currentWay];
-            //The pool transform is the same as the vehicle transform.
-            pooltransform.forward = transform.forward;
+            Transform currentWayTransform = wayPoints[currentWay];
+            //The current waypoint is turned to face the same way as the vehicle.
+            currentWayTransform.forward = transform.forward;
             //Check the local position of the next waypoint...
-            float localPosition2 = pooltransform.InverseTransformPoint(wayPoints[nextWay].position).x;
+            float localPosition2 = currentWayTransform.InverseTransformPoint(wayPoints[nextWay].position).x;
             //Clamping the value.
             localPosition2 = Mathf.Clamp(localPosition2, -1, 1);
             //Using Lerp, we change the value of the steerUsedValue for an smooth turn.
