@@ -14,7 +14,6 @@ public class CameraFallowBus : MonoBehaviour {
     public float smoothSpeed = 0.125f;
     public float swipeResistance = 200.0f;
     bool IsBusSelection;
-    bool unfollowCamera;
     int unfollowPauses;
     public Transform CameraStartPosition;
     public  int BusIndex;
@@ -90,7 +89,7 @@ public class CameraFallowBus : MonoBehaviour {
     {
         // Follows only while selection is active and no two-second pause from UnfallowBus is
         // running.
-        if (IsBusSelection && !unfollowCamera)
+        if (IsBusSelection && unfollowPauses == 0)
         {
             Vector3 desiredPosition = target[BusIndex].position + offset;
             // With smoothSpeed 0.125 each frame closes an eighth of the remaining gap, so movement
@@ -156,8 +155,7 @@ public class CameraFallowBus : MonoBehaviour {
     }
     public void UnfallowBus()
     {
-        unfollowCamera = true;
-        // Each call starts another coroutine; only the last one to end clears the flag.
+        // Each call starts another coroutine; following resumes only when the last one ends.
         unfollowPauses++;
         StartCoroutine(fallowBus());
     }
@@ -165,6 +163,5 @@ public class CameraFallowBus : MonoBehaviour {
     {
         yield return new WaitForSeconds(2);
         unfollowPauses--;
-        unfollowCamera = unfollowPauses > 0;
     }
 }

@@ -16,11 +16,9 @@ public class RoadTrafficControl : MonoBehaviour {
     public TrafficState States;
 
     private List<GameObject> CurrentVehicles = new List<GameObject>();
-    private bool VehicleDetected;
 
     void Start () {
         
-        VehicleDetected = false;
         InvokeRepeating("TrafficUpdater", 2f, 1f);
 
 	}
@@ -32,7 +30,6 @@ public class RoadTrafficControl : MonoBehaviour {
         if (other.tag == "Vehicle" && States == TrafficState.StopAll)
         {
             other.transform.root.GetComponent<TrafficAIRealistic>().trafficStop = true;
-            VehicleDetected = true;
             CurrentVehicles.Add(other.gameObject);
         }
     }
@@ -50,7 +47,7 @@ public class RoadTrafficControl : MonoBehaviour {
     {
         // On the first AllowAll tick every held vehicle still in the scene is released, and the
         // list starts again empty.
-        if (States == TrafficState.AllowAll && VehicleDetected)
+        if (States == TrafficState.AllowAll && CurrentVehicles.Count > 0)
         {
             foreach (GameObject vehicle in CurrentVehicles)
             {
@@ -60,7 +57,6 @@ public class RoadTrafficControl : MonoBehaviour {
                 }
             }
             CurrentVehicles.Clear();
-            VehicleDetected = false;
         }
     }
 
